@@ -401,6 +401,11 @@ public class GameDirector : MonoBehaviour {
 		bannerView.Hide();
 	}
 	
+	void OnDestroy()
+	{
+		bannerView.Destroy();
+	}
+	
 	public void Card_Destroy(){
 		if(TitleDirector.gm == TitleDirector.game_mode.ARCADE){
 			point += 100;

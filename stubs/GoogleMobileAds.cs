@@ -1,7 +1,7 @@
 /*
  * Stand-in for the mobile ad service, which this machine lacks: no network, no ads. A banner prints
- * when it is shown or hidden. It is built with the game's scripts, as the ad plugin is in Unity,
- * since the banner's position is one of the plugin's own enums.
+ * when it is shown, hidden or destroyed. It is built with the game's scripts, as the ad plugin is in
+ * Unity, since the banner's position is one of the plugin's own enums.
  */
 using System;
 
@@ -54,6 +54,11 @@ namespace GoogleMobileAds.Api
         public void Hide()
         {
             Console.WriteLine("banner hidden");
+        }
+
+        public void Destroy()
+        {
+            Console.WriteLine("banner destroyed");
         }
     }
 

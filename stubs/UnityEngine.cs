@@ -437,6 +437,7 @@ namespace UnityEngine {
 			if(next != null){
 				foreach(MonoBehaviour behaviour in Behaviours()){
 					behaviour.Send("OnDisable");
+					behaviour.Send("OnDestroy");
 				}
 				string scene = next;
 				next = null;

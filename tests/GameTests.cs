@@ -173,10 +173,11 @@ public class GameTests : Play {
 	}
 
 	[Fact]
-	public void BackInTheGameReturnsToTheTitleAndHidesTheBanner(){
+	public void BackInTheGameReturnsToTheTitleAndHidesAndDestroysTheBanner(){
 		StartGame("btn_check2", "btn3", "Fruits");
 		Engine.Back();
 		Assert.Equal("TitleScene", Engine.Scene);
 		Assert.Contains("banner hidden", output.ToString());
+		Assert.Contains("banner destroyed", output.ToString());
 	}
 }
