@@ -37,11 +37,11 @@ public class TitleDirector : MonoBehaviour {
 		setting.SetActive(false);
 		
 		if(PlayerPrefs.HasKey("game_mode")){
-			if(PlayerPrefs.GetInt("game_mode") == 0){
+			if(PlayerPrefs.GetInt("game_mode") == (int)game_mode.ARCADE){
 				gm = game_mode.ARCADE;
 				check.transform.position = new Vector2(1.9f, 0.87f);
 			}
-			else if(PlayerPrefs.GetInt("game_mode") == 1){
+			else if(PlayerPrefs.GetInt("game_mode") == (int)game_mode.LEARNING){
 				gm = game_mode.LEARNING;
 				check.transform.position = new Vector2(1.9f, 0.06f);
 			}
